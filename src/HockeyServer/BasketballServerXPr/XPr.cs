@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using Xceed.SmartUI;
-using Xceed.SmartUI.Utilities;
 using System.Windows.Forms;
 using System.Threading;
 using System.Drawing.Design;
