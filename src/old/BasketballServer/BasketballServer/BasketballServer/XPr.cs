@@ -121,6 +121,97 @@ namespace BasketballServer
             MineRia.ErrorLog.Log(MineRia.ErrorLogType.Error, "Connection attempt rejected. The BasketballBug Server and Client versions are mismatched");
             return false;            
         }
+
+        public bool Open(int nIntfVersion, string strClientID, ref string strErrMsg)
+        {
+            if (nIntfVersion != INTF_VERSION)
+                return Open(strClientID, ref strErrMsg);
+
+            if (MineRia.Globals.EnableLockout && DateTime.Now > MineRia.Globals.LockoutDate)
+            {
+                strErrMsg = "The license of the BasketballBug Server has expired.";
+                MineRia.ErrorLog.Log(MineRia.ErrorLogType.Error, "Connection attempt rejected. The license expired on " + MineRia.Globals.LockoutDate.ToShortDateString());
+                return false;
+            }
+
+            if (!MineRia.Globals.AllowMultiClients && MineRia.Globals.LstClientIDs.Count > 0 && !IsOpened(strClientID))
+            {
+                strErrMsg = "The BasketballBug Server is already used by another client.";
+                MineRia.ErrorLog.Log(MineRia.ErrorLogType.Error, "Connection attempt by '" + strClientID + "' rejected. Already connected: " + MineRia.Globals.LstClientIDs[0]);
+                return false;
+            }
+
+            try
+            {
+                if (m_xpEngine == null)
+                {
+                    m_xpEngine = new RallaTixEngine();
+                    m_dctScenes = new Dictionary<string, SceneObj>();
+                    m_lstMainScenes = new List<string>();
+                    m_xpTransFade = new xpTransition();
+                    m_xpTransFade.Duration = 10;
+                    m_xpTransFadeMain = new xpTransition();
+                    m_xpTransFadeMain.Duration = 10;
+                }
+
+                if (MineRia.Globals.LoadProject && !IsProjectActive)
+                {
+                    m_xpProject = m_xpEngine.GetProject(MineRia.Globals.ProjectFile);
+                    if (m_xpProject == null)
+                    {
+                        // keep a project that is open already, add ours beside it
+                        m_bAddProject = m_xpEngine.Engine.ProjectCount > 0;
+                        bool bLoaded = m_bAddProject ? m_xpEngine.Engine.AddProject(MineRia.Globals.ProjectFile, true)
+                            : m_xpEngine.Engine.LoadProject(MineRia.Globals.ProjectFile);
+                        if (!bLoaded)
+                        {
+                            strErrMsg = "Unable to load the XPression project '" + MineRia.Globals.ProjectFile + "'.";
+                            MineRia.ErrorLog.Log(MineRia.ErrorLogType.Error, "Connection attempt rejected. " + strErrMsg);
+                            return false;
+                        }
+                        m_xpProject = m_xpEngine.GetProject(MineRia.Globals.ProjectFile);
+                    }
+                    m_xpEngine.Engine.SetActiveProject(m_xpProject);
+                }
+
+                if (MineRia.Globals.ShowUIOnConnect && !m_bLaunchedGUI)
+                {
+                    m_xpEngine.Engine.ShowGUI(true);
+                    m_bLaunchedGUI = true;
+                }
+            }
+            catch (Exception e)
+            {
+                strErrMsg = "Unable to start the XPression engine. Reason: " + e.Message;
+                MineRia.ErrorLog.Log(MineRia.ErrorLogType.Error, "Connection attempt rejected. " + strErrMsg);
+                return false;
+            }
+
+            if (!IsOpened(strClientID))
+                MineRia.Globals.LstClientIDs.Add(strClientID);
+            MineRia.ErrorLog.Log("Client '" + strClientID + "' connected");
+            return true;
+        }
+
+        public bool Close(string strClientID)
+        {
+            if (!MineRia.Globals.LstClientIDs.Remove(strClientID))
+                return false;
+            MineRia.ErrorLog.Log("Client '" + strClientID + "' disconnected");
+
+            // the last client is gone: take its scenes off air and release the engine
+            if (MineRia.Globals.LstClientIDs.Count == 0 && m_xpEngine != null)
+            {
+                m_bClosing = true;
+                ClearAll();
+                m_xpEngine.FreeAllScenes();
+                m_xpEngine = null;
+                m_xpProject = null;
+                m_bLaunchedGUI = false;
+                m_bClosing = false;
+            }
+            return true;
+        }
         #endregion Open
 
         #region IsOpened
