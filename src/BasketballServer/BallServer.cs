@@ -256,6 +256,8 @@ namespace BasketballServer
             // CLEAR ALL scenes...
             try
             {
+                for (int i = 0; i < m_xpEngine.Engine.SceneCount; i++)
+                    setSceneOffline(m_xpEngine.Engine.GetSceneName(i), "ClearAll");
                 foreach(var s in m_dctScenes)
                 {
                     var so = s.Value;
@@ -1077,7 +1079,7 @@ namespace BasketballServer
                 // Ensure image file exists... Non-Throwing...
                 if (m_strLeagueLogoFile.Length > 0)
                 {
-                    string strPath = this.findTeamLogoPath(m_strLeagueLogoFile);
+                    string strPath = this.findLeagueLogoPath(m_strLeagueLogoFile);
                     if (strPath.Length < 1)
                         ErrorLog.Log(ErrorLogType.Error, "Unable to locate the logo file '" + m_strLeagueLogoFile + "' for '" + m_league + "'.");
                 }
