@@ -678,7 +678,7 @@ namespace SolvaNex
 								{
 									if (xpTagMtl.GetShaderByName(strShaderName, out xpShader))
 									{
-										System.Drawing.Image bmp = System.Drawing.Image.FromFile(strLogoFilePath);
+										System.Drawing.Image bmp = System.Drawing.Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(strLogoFilePath)));
 										double fRatio = bmp.Width / (double)bmp.Height;
 
 										// fRatio > 1.0 = wider than tall; < 1.0 = taller than wide
