@@ -217,7 +217,7 @@ namespace BasketballServer
                                     DirectoryInfo[] leagueDrs = logosLeagueDrs.GetDirectories();
                                     foreach (DirectoryInfo item in leagueDrs)
                                     {
-                                        if (string.Compare(item.Name, m_strLeague, true) == 0) continue;
+                                        if (string.Compare(item.Name, m_strLeague, true) == 0 || string.Compare(item.Name, "Network", true) == 0) continue;
 
                                         FileInfo[] arrFiles = item.GetFiles(strMidPortion + ".*", SearchOption.TopDirectoryOnly);
 
