@@ -38,7 +38,7 @@ namespace BasketballServer
 
             this.LblStatus.Text = "Listening on port " + Globals.Port.ToString() + " (tcp://<host>:" + Globals.Port.ToString() + "/" + ObjectUri + ")";
             if (Globals.EnableTrialShutdown)
-                this.LblTrial.Text = "Trial version: the server closes after " + (Globals.TrialDuration / 60).ToString() + " minute(s).";
+                this.LblTrial.Text = "Trial version: the server closes after " + Globals.TrialDuration.ToString() + " seconds.";
             this.timerRefresh.Start();
         }
 
