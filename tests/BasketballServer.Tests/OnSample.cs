@@ -53,7 +53,9 @@ namespace BasketballServer.Tests
         public static void Reset()
         {
             Globals.ProjectFile = Path.Combine(Sample, "Basketball.xpf");
-            Globals.LeaguesFolder = Path.Combine(Path.GetTempPath(), "bbs-tests", Guid.NewGuid().ToString("N")) + "/";
+            Globals.LeaguesFolder = Path.Combine(Path.GetTempPath(), "bbs-tests", "Leagues") + "/";
+            if (Directory.Exists(Globals.LeaguesFolder))
+                Directory.Delete(Globals.LeaguesFolder, true);
             copy(Path.Combine(Sample, "Leagues"), Globals.LeaguesFolder);
             Globals.LoadProject = true;
             Globals.ShowUIOnConnect = false;
