@@ -193,7 +193,7 @@ namespace BasketballServer
                         }
                     }
                     scene.SetTagText("^" + strPrefix + "PERIOD", strStatus);
-                    scene.SetTagVisible("^" + strPrefix + "SHOW PERIOD", string.IsNullOrEmpty(strStatus));
+                    scene.SetTagVisible("^" + strPrefix + "SHOW PERIOD", !string.IsNullOrEmpty(strStatus));
 
                     // ARROWS
                     int V=0;

@@ -85,6 +85,8 @@ namespace BasketballServer.Tests
             Assert.True(OnAir("TODAYS GAMES 3"));
             Assert.True(Shown("TODAYS GAMES 3", "^SHOW GAMES 3"));
             Assert.Equal("FINAL", Tag("TODAYS GAMES 3", "^GAME 1 FINAL"));
+            Assert.False(Shown("TODAYS GAMES 3", "^GAME 1 SHOW PERIOD"));
+            Assert.True(Shown("TODAYS GAMES 3", "^GAME 2 SHOW PERIOD"));
             Assert.True(Shown("TODAYS GAMES 3", "^GAME 1 ARROW TEAM 1"));
             Assert.Equal("3RD 2:11", Tag("TODAYS GAMES 3", "^GAME 2 PERIOD"));
             Assert.True(Shown("TODAYS GAMES 3", "^GAME 2 ARROW TEAM 2"));
