@@ -73,7 +73,7 @@ namespace BasketballServer
 		/// 
 		/// <param name="strTitle"> Should be "TODAY'S SCORES"</param>
 		/// <param name="strSubTitle"> Left empty if unknown</param>
-		/// <param name="alsOtherGameScores"> Max of 6 games shown in 4 scenes each presenting 2 scores</param>
+		/// <param name="alsOtherGameScores"> Max of 4 games shown in 4 scenes each presenting 2 scores</param>
 		/// <param name="strSponsor"> Sponsor logo</param>
 		/// </summary>
         public void OtherGameScoresOn(string strTitle, string strSubTitle, ArrayList alsOtherGameScores, string strSponsor)
@@ -81,7 +81,7 @@ namespace BasketballServer
             int numgames = 4;
             if (alsOtherGameScores.Count <= 2)
                 numgames = 2;
-            else if (alsOtherGameScores.Count < 7)
+            else if (alsOtherGameScores.Count < 5)
                 numgames = alsOtherGameScores.Count;
 
             RallaTixScene scene = null;

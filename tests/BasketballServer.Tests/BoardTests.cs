@@ -94,8 +94,14 @@ namespace BasketballServer.Tests
 
             Xpr.OtherGameScoresOn("", "", games.GetRange(0, 2), "");
             Assert.True(OnAir("TODAYS GAMES"));
+
+            // no more than four games: five or six take the four-game layout
+            games.AddRange(games.GetRange(0, 3));
+            Xpr.OtherGameScoresOn("", "", games, "");
+            Assert.True(Shown("TODAYS GAMES 4", "^SHOW GAMES 4"));
+            Assert.False(Shown("TODAYS GAMES 4", "^SHOW GAMES 2") || Shown("TODAYS GAMES 4", "^SHOW GAMES 3"));
             Xpr.OtherGameScoresOff();
-            Assert.False(OnAir("TODAYS GAMES") || OnAir("TODAYS GAMES 3"));
+            Assert.False(OnAir("TODAYS GAMES") || OnAir("TODAYS GAMES 3") || OnAir("TODAYS GAMES 4"));
         }
 
         [Fact]
