@@ -129,7 +129,7 @@ namespace BasketballServer
                 for (int i = 0; i < 12; i++)
                 {
                     string strIdx = (i + 1).ToString();
-                    string strInfo = alsInfo.Count > i ? (string)alsInfo[i] : string.Empty ;
+                    string strInfo = objGenBoardInfo.Info.Count > i ? objGenBoardInfo.Info[i] : string.Empty ;
                     if (i == 0)
                         objXpScene.SetTagText("^INFO", strInfo);
                     objXpScene.SetTagText("^INFO " + strIdx, strInfo);
@@ -137,12 +137,12 @@ namespace BasketballServer
                 for (int i = 0; i < 4; i++)
                 {
                     string strIdx = (i + 1).ToString();
-                    string strInfoLong = alsInfoLong.Count > i ? (string)alsInfoLong[i] : string.Empty;
+                    string strInfoLong = objGenBoardInfo.InfoLong.Count > i ? objGenBoardInfo.InfoLong[i] : string.Empty;
                     if (i == 0)
                         objXpScene.SetTagText("^INFOLONG", strInfoLong);
                     objXpScene.SetTagText("^INFOLONG " + strIdx, strInfoLong);
                 }
-                int nInfoLines = alsInfo.Count;
+                int nInfoLines = objGenBoardInfo.Info.Count;
                 for (int i = 1; i <= 10; i++)
                 {
                     string strI = i.ToString();

@@ -116,6 +116,18 @@ namespace BasketballServer.Tests
             Assert.Equal("TWO", Tag("Generic Board", "^INFO 2"));
             Assert.True(Shown("Generic Board", "^SHOW 2 INFO"));
             Assert.False(Shown("Generic Board", "^SHOW 3+ INFO"));
+
+            // the same board with other lines of the same count, then with none
+            ArrayList board = Kv("Scene", "Generic Board", "Framebuffer", "Others", "Layer", "Scorebug", "LayerOffset", "2");
+            Xpr.GenBoardOn(board, "INJURY REPORT", "", "", Team("VIS"), Team("HOM"), new ArrayList { "OUT" }, new ArrayList(),
+                new ArrayList { "THREE", "FOUR" }, new ArrayList { "LONG" }, "");
+            Assert.Equal("FOUR", Tag("Generic Board", "^INFO 2"));
+            Xpr.GenBoardOn(board, "INJURY REPORT", "", "", Team("VIS"), Team("HOM"), new ArrayList { "OUT" }, new ArrayList(),
+                new ArrayList { "THREE", "FOUR" }, new ArrayList { "LONGER" }, "");
+            Assert.Equal("LONGER", Tag("Generic Board", "^INFOLONG 1"));
+            Xpr.GenBoardOn(board, "INJURY REPORT", "", "", Team("VIS"), Team("HOM"), new ArrayList { "OUT" }, new ArrayList(), null, null, "");
+            Assert.Equal(string.Empty, Tag("Generic Board", "^INFO 1"));
+            Assert.False(Shown("Generic Board", "^SHOW 1+ INFO"));
             Xpr.GenBoardOff();
             Assert.False(OnAir("Generic Board"));
 

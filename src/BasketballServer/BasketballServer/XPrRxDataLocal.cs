@@ -88,6 +88,14 @@ namespace BasketballServer
 				if(this.InfoLong.Count != objInfo.InfoLong.Count) {return false;}
 				if(this.VisitorInfo.Count != objInfo.VisitorInfo.Count) {return false;}
 				if(this.HomeInfo.Count != objInfo.HomeInfo.Count) {return false;}
+				for(int i = 0; i < this.Info.Count; i++)
+				{
+					if(String.Compare(this.Info[i], objInfo.Info[i]) != 0) {return false;}
+				}
+				for(int i = 0; i < this.InfoLong.Count; i++)
+				{
+					if(String.Compare(this.InfoLong[i], objInfo.InfoLong[i]) != 0) {return false;}
+				}
 				for(int i = 0; i < this.VisitorInfo.Count; i++)
 				{
 					if(String.Compare(this.VisitorInfo[i], objInfo.VisitorInfo[i]) != 0) {return false;}
