@@ -380,8 +380,8 @@ namespace BasketballServer
                     }
                     objXpScene.SetTagText("^NUM PLAYER " + strIdx, strNum);
                     objXpScene.SetTagText("^PLAYER " + strIdx, strName);
-                    objXpScene.SetTagText("^FIRSTNAME PLAYER " + strIdx, strName);
-                    objXpScene.SetTagText("^LASTNAME PLAYER " + strIdx, strName);
+                    objXpScene.SetTagText("^FIRSTNAME PLAYER " + strIdx, strFirstname);
+                    objXpScene.SetTagText("^LASTNAME PLAYER " + strIdx, strLastname);
                     objXpScene.SetTagText("^POSITION PLAYER " + strIdx, strPos);
                     objXpScene.SetTagText("^POSITIONLONG PLAYER " + strIdx, strPosLong);
                 }
@@ -464,8 +464,8 @@ namespace BasketballServer
                     }
                     objXpScene.SetTagText("^NUM PLAYER " + strIdx, strNum);
                     objXpScene.SetTagText("^PLAYER " + strIdx, strName);
-                    objXpScene.SetTagText("^FIRSTNAME PLAYER " + strIdx, strName);
-                    objXpScene.SetTagText("^LASTNAME PLAYER " + strIdx, strName);
+                    objXpScene.SetTagText("^FIRSTNAME PLAYER " + strIdx, strFirstname);
+                    objXpScene.SetTagText("^LASTNAME PLAYER " + strIdx, strLastname);
                     objXpScene.SetTagText("^POSITION PLAYER " + strIdx, strPos);
                     objXpScene.SetTagText("^POSITIONLONG PLAYER " + strIdx, strPosLong);
 
@@ -590,10 +590,10 @@ namespace BasketballServer
 
                         objXpScene.SetTagText("^NUM PLAYER " + strIdx + strTeam, strNum);
                         objXpScene.SetTagText("^PLAYER " + strIdx + strTeam, strName);
-                        objXpScene.SetTagText("^FIRSTNAME PLAYER " + strIdx + strTeam, strName);
-                        objXpScene.SetTagText("^LASTNAME PLAYER " + strIdx + strTeam, strName);
+                        objXpScene.SetTagText("^FIRSTNAME PLAYER " + strIdx + strTeam, strFirstname);
+                        objXpScene.SetTagText("^LASTNAME PLAYER " + strIdx + strTeam, strLastname);
                         objXpScene.SetTagText("^POSITION PLAYER " + strIdx + strTeam, strPlayerPos);
-                        objXpScene.SetTagText("^POSITIONLONG PLAYER " + strIdx + strTeam, strPlayerPos);
+                        objXpScene.SetTagText("^POSITIONLONG PLAYER " + strIdx + strTeam, strPlayerPosLong);
                     }
                     objXpScene.SetTagText("^POSITION " + strIdx, strPos);
                 }

@@ -12,7 +12,8 @@ namespace BasketballServer.Tests
         {
             ArrayList als = new ArrayList();
             for (int i = 1; i <= nPlayers; i++)
-                als.Add(Kv("Num", i.ToString(), "Name", "PLAYER " + i, "Pos", i % 2 == 0 ? "G" : "F"));
+                als.Add(Kv("Num", i.ToString(), "Name", "PLAYER " + i, "Firstname", "FIRST " + i, "Lastname", "LAST " + i,
+                    "Pos", i % 2 == 0 ? "G" : "F", "PosLong", i % 2 == 0 ? "GUARD" : "FORWARD"));
             return als;
         }
 
@@ -22,9 +23,14 @@ namespace BasketballServer.Tests
             Xpr.LineUpsSlabOn("STARTERS", Team("VIS"), lineUp(5), "");
             Assert.True(OnAir("SLAB LEFT LineUP NO SPONSOR"));
             Assert.Equal("PLAYER 5", Tag("SLAB LEFT LineUP NO SPONSOR", "^PLAYER 5"));
+            Assert.Equal("FIRST 5", Tag("SLAB LEFT LineUP NO SPONSOR", "^FIRSTNAME PLAYER 5"));
+            Assert.Equal("LAST 5", Tag("SLAB LEFT LineUP NO SPONSOR", "^LASTNAME PLAYER 5"));
 
             Xpr.LineUpsFSOn("STARTING LINEUPS", "", Team("VIS"), Team("HOM"), lineUp(5), lineUp(4), "");
             Assert.Equal("PLAYER 4", Tag("STARTING LINEUP FULLSCREEN", "^PLAYER 4 TEAM 2"));
+            Assert.Equal("FIRST 4", Tag("STARTING LINEUP FULLSCREEN", "^FIRSTNAME PLAYER 4 TEAM 2"));
+            Assert.Equal("LAST 4", Tag("STARTING LINEUP FULLSCREEN", "^LASTNAME PLAYER 4 TEAM 2"));
+            Assert.Equal("GUARD", Tag("STARTING LINEUP FULLSCREEN", "^POSITIONLONG PLAYER 4 TEAM 2"));
             Assert.Equal("F", Tag("STARTING LINEUP FULLSCREEN", "^POSITION 5"));
             Assert.Equal("G", Tag("STARTING LINEUP FULLSCREEN", "^POSITION 4"));
 
@@ -39,6 +45,8 @@ namespace BasketballServer.Tests
             Xpr.LineUpsOn("BENCH", Team("HOM"), lineUp(5), "");
             Assert.Equal(string.Empty, Tag("SLAB LEFT LineUP 1-12 BASE", "^PLAYER 7"));
             Assert.Equal("PLAYER 1", Tag("SLAB LEFT LineUP 1-12 BASE", "^PLAYER 8"));
+            Assert.Equal("FIRST 1", Tag("SLAB LEFT LineUP 1-12 BASE", "^FIRSTNAME PLAYER 8"));
+            Assert.Equal("LAST 1", Tag("SLAB LEFT LineUP 1-12 BASE", "^LASTNAME PLAYER 8"));
             Assert.Equal("PLAYER 5", Tag("SLAB LEFT LineUP 1-12 BASE", "^PLAYER 12"));
             // the '^ON 5' event is 55 frames after the '^ON' clip
             Assert.Equal(55, AnimPosition("SLAB LEFT LineUP 1-12 BASE", "^ON"));
