@@ -18,6 +18,7 @@ namespace BasketballServer.Tests
             Assert.EndsWith("/NBL/Logos/NBL/League.png", Logo("Score Bar", "^LOGO LEAGUE"));
             Assert.EndsWith("/NBL/Logos/Network/Network.png", Logo("Score Bar", "^LOGO NETWORK"));
             Assert.EndsWith("/NBL/Logos/VIS/Logo.png", Logo("Score Bar", "^LOGO TEAM 1"));
+            Assert.EndsWith("/NBL/Logos/VIS/Logo.png", Scene("Score Bar").GetTagLogo("^LOGO TEAM 1").Replace('\\', '/'));
             Assert.EndsWith("/NBL/Logos/HOM/Logo.png", Logo("Score Bar", "^LOGO TEAM 2"));
             Assert.True(Shown("Score Bar", "^LOGO TEAM 2"));
             Assert.EndsWith("/NBL/Sponsors/ACME/Sponsor.png", Logo("Score Bar", "^LOGO SPONSOR"));

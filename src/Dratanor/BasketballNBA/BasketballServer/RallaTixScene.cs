@@ -967,7 +967,7 @@ namespace SolvaNex
 			{
                 xpBaseShader xpShader = null;
 				if (xpTagMtl.GetShaderByName("Texture2D", out xpShader))
-					return xpShader.Name;
+					return xpShader.FileName;
 				else
 					ErrorLog.Log(ErrorLogType.Error, "GetTagLogo - Unable to get the shader for '" + strTagName + "'");
 			}
