@@ -1,3 +1,6 @@
+using System;
+using System.Collections;
+using System.IO;
 using SolvaNex;
 using Xunit;
 
@@ -44,6 +47,19 @@ namespace BasketballServer.Tests
             MineRia.Globals.AnimateOff = true;
             Xpr.LocatorOff();
             Assert.Equal(50, directorPosition(scene));
+        }
+
+        [Fact]
+        public void A_scene_with_two_tracks_of_one_name_goes_on_air()
+        {
+            Xpr.Close("test");
+            MineRia.Globals.ProjectFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "verify.xpf");
+            string strErr = string.Empty;
+            Assert.True(Xpr.Open(INTF_VERSION, "test", ref strErr), strErr);
+
+            Xpr.GenBoardOn(Kv("Scene", "Halftime Show"), "HALFTIME", "", "", Team("VIS"), Team("HOM"),
+                new ArrayList(), new ArrayList(), new ArrayList(), new ArrayList(), "");
+            Assert.True(OnAir("Halftime Show"));
         }
     }
 }
