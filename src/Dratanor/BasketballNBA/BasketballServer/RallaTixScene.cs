@@ -404,7 +404,7 @@ namespace SolvaNex
 
 		public xpTextObject TagTextObject(string strTagName)
 		{
-            xpTextObject xpTxtObj = (xpTextObject)TagObject(strTagName);
+            xpTextObject xpTxtObj = TagObject(strTagName) as xpTextObject;
 			return xpTxtObj;
 		}
 
@@ -680,6 +680,7 @@ namespace SolvaNex
 									{
 										System.Drawing.Image bmp = System.Drawing.Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(strLogoFilePath)));
 										double fRatio = bmp.Width / (double)bmp.Height;
+										bmp.Dispose();
 
 										// fRatio > 1.0 = wider than tall; < 1.0 = taller than wide
 										if (fRatio > 1.25)
@@ -1347,7 +1348,7 @@ namespace SolvaNex
 							listMatchingClips.Add(xpClipObj);
 					}
 
-					m_XpAnimClips.Add(xpDirTrk.Name.ToLower(), listMatchingClips);
+					m_XpAnimClips[xpDirTrk.Name.ToLower()] = listMatchingClips;
 				}
 			}
 		}
