@@ -133,14 +133,14 @@ namespace BasketballServer
             strTag = "^" + strTagPrefix + "VIDEO TEAM 1";
             if (objScene.Scene.ObjectExistsByName(strTag))
             {
-                bSetLogo = objScene.SetTagLogo(strTag, strVLogo);
+                bSetLogo = objScene.SetTagVideo(strTag, strVLogo);
                 objScene.SetTagVisible(strTag, bSetLogo);
             }
 
             strTag = "^" + strTagPrefix + "VIDEO TEAM 2";
             if (objScene.Scene.ObjectExistsByName(strTag))
             {
-                bSetLogo = objScene.SetTagLogo(strTag, strHLogo);
+                bSetLogo = objScene.SetTagVideo(strTag, strHLogo);
                 objScene.SetTagVisible(strTag, bSetLogo);
             }
         }
