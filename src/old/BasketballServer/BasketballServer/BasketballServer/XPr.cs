@@ -326,7 +326,7 @@ namespace BasketballServer
                 }
                 else
                 {
-                    animController.Position = !String.IsNullOrEmpty(m_clock) ? animController.Duration : 0;
+                    animController.Position = bShow && !String.IsNullOrEmpty(m_clock) ? animController.Duration : 0;
                 }
             }
             objScene.SetTagVisible(XPR_SHOWCLOCK, bShow);
