@@ -75,221 +75,229 @@ namespace BasketballServer
             catch (Exception ex)
             {
                 bgSender.ReportProgress(0, "Error: Unable to start up XPression engine - " + ex.Message);
+                xpr = null;
             }
             if (xpr == null || bgSender.CancellationPending || this.m_bStop) goto FINISH_UP;
 
-            xpr.league = m_strLeague;
+            try
+            {
+                xpr.league = m_strLeague;
 
-            if (Globals.ProjectFile.Length < 1)
-            {
-                bgSender.ReportProgress(0, "Error: XPF file not specified.");
-                goto FINISH_UP;
-            }
-            if (!File.Exists(Globals.ProjectFile))
-            {
-                bgSender.ReportProgress(0, "Error: XPF file '" + Globals.ProjectFile + "' not found");
-                goto FINISH_UP;
-            }
-            if (bgSender.CancellationPending || this.m_bStop) goto FINISH_UP;
-
-            xpProject proj = xpr.Engine.GetProject(Globals.ProjectFile);
-            if (proj == null)
-            {
-                bgSender.ReportProgress(0, "Loading XPF Project");
-                if (!xpr.Engine.Engine.AddProject(Globals.ProjectFile, true))
+                if (Globals.ProjectFile.Length < 1)
                 {
-                    bgSender.ReportProgress(0, "Error: Loading of XPF file '" + Globals.ProjectFile + "' failed");
+                    bgSender.ReportProgress(0, "Error: XPF file not specified.");
                     goto FINISH_UP;
                 }
-                proj = xpr.Engine.GetProject(Globals.ProjectFile);
-            }
-            if (bgSender.CancellationPending || this.m_bStop) goto FINISH_UP;
-
-            if (xpr.Engine.Engine.ActiveProject.FileName != proj.FileName)
-            {
-                bgSender.ReportProgress(0, "Activating XPF Project");
-                if (!xpr.Engine.Engine.SetActiveProject(proj))
+                if (!File.Exists(Globals.ProjectFile))
                 {
-                    bgSender.ReportProgress(0, "Error: Failed to activate XPF '" + Globals.ProjectFile + "'");
+                    bgSender.ReportProgress(0, "Error: XPF file '" + Globals.ProjectFile + "' not found");
                     goto FINISH_UP;
                 }
-            }
+                if (bgSender.CancellationPending || this.m_bStop) goto FINISH_UP;
 
-            List<string> logoLeagueNameColl = new List<string>();
-            List<string> sponsorLeagueNameColl = new List<string>();
-            List<string> logoTeamNameColl = new List<string>();
-
-            bgSender.ReportProgress(0, " ");
-
-            bgSender.ReportProgress(0, "Project has " + xpr.Engine.Engine.SceneCount.ToString() + " Scenes");
-            for (int i = 0; i < xpr.Engine.Engine.SceneCount; i++)
-            {
-                if (bgSender.CancellationPending || this.m_bStop) break;
-
-                xpScene xs = null;
-                if (!xpr.Engine.Engine.GetScene(i, out xs))
+                xpProject proj = xpr.Engine.GetProject(Globals.ProjectFile);
+                if (proj == null)
                 {
-                    bgSender.ReportProgress(0, "Warning: Failed to get Scene[" + i.ToString() + "]");
-                    continue;
+                    bgSender.ReportProgress(0, "Loading XPF Project");
+                    if (!xpr.Engine.Engine.AddProject(Globals.ProjectFile, true))
+                    {
+                        bgSender.ReportProgress(0, "Error: Loading of XPF file '" + Globals.ProjectFile + "' failed");
+                        goto FINISH_UP;
+                    }
+                    proj = xpr.Engine.GetProject(Globals.ProjectFile);
+                }
+                if (bgSender.CancellationPending || this.m_bStop) goto FINISH_UP;
+
+                if (xpr.Engine.Engine.ActiveProject.FileName != proj.FileName)
+                {
+                    bgSender.ReportProgress(0, "Activating XPF Project");
+                    if (!xpr.Engine.Engine.SetActiveProject(proj))
+                    {
+                        bgSender.ReportProgress(0, "Error: Failed to activate XPF '" + Globals.ProjectFile + "'");
+                        goto FINISH_UP;
+                    }
                 }
 
-                RallaTixScene myXpScene = new RallaTixScene(xs);
-                List<string> invalidNameObjList = new List<string>();
-                int iTagsCount = myXpScene.InitActiveObjectsList(invalidNameObjList);
+                List<string> logoLeagueNameColl = new List<string>();
+                List<string> sponsorLeagueNameColl = new List<string>();
+                List<string> logoTeamNameColl = new List<string>();
 
                 bgSender.ReportProgress(0, " ");
-                bgSender.ReportProgress(0, "Scene['" + xs.Name + "'] has " + iTagsCount.ToString() + " valid tagged object(s):");
 
-                for (int j = 0; j < iTagsCount; j++)
+                bgSender.ReportProgress(0, "Project has " + xpr.Engine.Engine.SceneCount.ToString() + " Scenes");
+                for (int i = 0; i < xpr.Engine.Engine.SceneCount; i++)
                 {
                     if (bgSender.CancellationPending || this.m_bStop) break;
 
-                    xpBaseObject xo = myXpScene.GetActiveTagObject(j);
-                    string strObjName = xo.Name;
-                    bgSender.ReportProgress(0, "    " + (j + 1).ToString() + " -> " + strObjName);
-
-                    if (strObjName.StartsWith("^LOGO ", StringComparison.CurrentCultureIgnoreCase))
+                    xpScene xs = null;
+                    if (!xpr.Engine.Engine.GetScene(i, out xs))
                     {
-                        xpMaterial xm = null;
-                        if (xo.GetMaterial(0, out xm))
+                        bgSender.ReportProgress(0, "Warning: Failed to get Scene[" + i.ToString() + "]");
+                        continue;
+                    }
+
+                    RallaTixScene myXpScene = new RallaTixScene(xs);
+                    List<string> invalidNameObjList = new List<string>();
+                    int iTagsCount = myXpScene.InitActiveObjectsList(invalidNameObjList);
+
+                    bgSender.ReportProgress(0, " ");
+                    bgSender.ReportProgress(0, "Scene['" + xs.Name + "'] has " + iTagsCount.ToString() + " valid tagged object(s):");
+
+                    for (int j = 0; j < iTagsCount; j++)
+                    {
+                        if (bgSender.CancellationPending || this.m_bStop) break;
+
+                        xpBaseObject xo = myXpScene.GetActiveTagObject(j);
+                        string strObjName = xo.Name;
+                        bgSender.ReportProgress(0, "    " + (j + 1).ToString() + " -> " + strObjName);
+
+                        if (strObjName.StartsWith("^LOGO ", StringComparison.CurrentCultureIgnoreCase))
                         {
-                            if (!xm.ShaderExistsByName("Texture2D") &&
-                                !xm.ShaderExistsByName("Texture"))
+                            xpMaterial xm = null;
+                            if (xo.GetMaterial(0, out xm))
                             {
-                                bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] doesn't have a 'Texture2D' nor 'Texture' sharder");
-                                continue;
-                            }
-                            if (!xm.Name.StartsWith("^"))
-                            {
-                                continue;
-                            }
-
-                            string strMidPortion = Utils.GetActiveMatFileTag(xm.Name);
-
-                            if (string.IsNullOrEmpty(strMidPortion))
-                            {
-                                bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - Name is invalid. Logo filename portion is missing");
-                                continue;
-                            }
-
-                            string strLogosFolder;
-
-                            if (strObjName.StartsWith("^LOGO LEAGUE", StringComparison.CurrentCultureIgnoreCase))
-                            {
-                                if (logoLeagueNameColl.FindIndex(s => string.Compare(s, strMidPortion, true) == 0) >= 0)
+                                if (!xm.ShaderExistsByName("Texture2D") &&
+                                    !xm.ShaderExistsByName("Texture"))
                                 {
-                                    continue; // Already checked
+                                    bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] doesn't have a 'Texture2D' nor 'Texture' sharder");
+                                    continue;
+                                }
+                                if (!xm.Name.StartsWith("^"))
+                                {
+                                    continue;
                                 }
 
-                                strLogosFolder = Globals.LeaguesFolder + m_strLeague + "\\Logos\\" + m_strLeague;
-                                DirectoryInfo leaguesLogoFolder = new DirectoryInfo(strLogosFolder);
-                                if (leaguesLogoFolder.Exists)
-                                {
-                                    FileInfo[] arrFiles = leaguesLogoFolder.GetFiles(strMidPortion + ".*", SearchOption.TopDirectoryOnly);
+                                string strMidPortion = Utils.GetActiveMatFileTag(xm.Name);
 
-                                    if (arrFiles.Length == 0)
+                                if (string.IsNullOrEmpty(strMidPortion))
+                                {
+                                    bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - Name is invalid. Logo filename portion is missing");
+                                    continue;
+                                }
+
+                                string strLogosFolder;
+
+                                if (strObjName.StartsWith("^LOGO LEAGUE", StringComparison.CurrentCultureIgnoreCase))
+                                {
+                                    if (logoLeagueNameColl.FindIndex(s => string.Compare(s, strMidPortion, true) == 0) >= 0)
                                     {
-                                        bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - Logo file '" + strMidPortion + ".*' not found");
+                                        continue; // Already checked
                                     }
-                                }
-                                else
-                                {
-                                    bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - League logos folder '" + strLogosFolder + "' not found");
-                                }
 
-                                // Do this here so we don't keep checking the same thing over
-                                logoLeagueNameColl.Add(strMidPortion);
-
-                            } // if (strObjName.StartsWith("^LOGO LEAGUE"
-                            else if (strObjName.StartsWith("^LOGO TEAM", StringComparison.CurrentCultureIgnoreCase) ||
-                                    strObjName.StartsWith("^LOGO PLAYER", StringComparison.CurrentCultureIgnoreCase))
-                            {
-                                if (logoTeamNameColl.FindIndex(s => string.Compare(s, strMidPortion, true) == 0) >= 0)
-                                {
-                                    continue; // Already checked
-                                }
-
-                                strLogosFolder = Globals.LeaguesFolder + m_strLeague + "\\Logos\\";
-                                DirectoryInfo logosLeagueDrs = new DirectoryInfo(strLogosFolder);
-                                if (logosLeagueDrs.Exists)
-                                {
-                                    // Check League Logo folders (excluding the 'league' subfolder)
-                                    DirectoryInfo[] leagueDrs = logosLeagueDrs.GetDirectories();
-                                    foreach (DirectoryInfo item in leagueDrs)
+                                    strLogosFolder = Globals.LeaguesFolder + m_strLeague + "\\Logos\\" + m_strLeague;
+                                    DirectoryInfo leaguesLogoFolder = new DirectoryInfo(strLogosFolder);
+                                    if (leaguesLogoFolder.Exists)
                                     {
-                                        if (string.Compare(item.Name, m_strLeague, true) == 0 || string.Compare(item.Name, "Network", true) == 0) continue;
-
-                                        FileInfo[] arrFiles = item.GetFiles(strMidPortion + ".*", SearchOption.TopDirectoryOnly);
+                                        FileInfo[] arrFiles = leaguesLogoFolder.GetFiles(strMidPortion + ".*", SearchOption.TopDirectoryOnly);
 
                                         if (arrFiles.Length == 0)
                                         {
-                                            bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - for Team '" + item.Name + "', Logo file '" + strMidPortion + ".*' is not found");
-                                        }
-                                    } // foreach (DirectoryInfo
-                                }
-                                else
-                                {
-                                    bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - League Team logos folder '" + strLogosFolder + "' not found");
-                                }
-
-                                // Do this here so we don't keep checking the same thing over
-                                logoTeamNameColl.Add(strMidPortion);
-
-                            } // else if (strObjName.StartsWith("^LOGO TEAM"
-                            else if (strObjName.StartsWith("^LOGO SPONSOR", StringComparison.CurrentCultureIgnoreCase))
-                            {
-                                if (sponsorLeagueNameColl.FindIndex(s => string.Compare(s, strMidPortion, true) == 0) >= 0)
-                                {
-                                    continue; // Already checked
-                                }
-
-                                strLogosFolder = Globals.LeaguesFolder + m_strLeague + "\\Sponsors\\";
-                                DirectoryInfo sponsorLeagueDrs = new DirectoryInfo(strLogosFolder);
-                                if (sponsorLeagueDrs.Exists)
-                                {
-                                    DirectoryInfo[] sponsorDrs = sponsorLeagueDrs.GetDirectories();
-                                    foreach (DirectoryInfo item in sponsorDrs)
-                                    {
-                                        FileInfo[] arrFiles = item.GetFiles(strMidPortion + ".*", SearchOption.TopDirectoryOnly);
-
-                                        if (arrFiles.Length == 0)
-                                        {
-                                            bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - for Sponsor '" + item.Name + "', Logo file '" + strMidPortion + ".*' is not found");
+                                            bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - Logo file '" + strMidPortion + ".*' not found");
                                         }
                                     }
-                                }
-                                else
+                                    else
+                                    {
+                                        bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - League logos folder '" + strLogosFolder + "' not found");
+                                    }
+
+                                    // Do this here so we don't keep checking the same thing over
+                                    logoLeagueNameColl.Add(strMidPortion);
+
+                                } // if (strObjName.StartsWith("^LOGO LEAGUE"
+                                else if (strObjName.StartsWith("^LOGO TEAM", StringComparison.CurrentCultureIgnoreCase) ||
+                                        strObjName.StartsWith("^LOGO PLAYER", StringComparison.CurrentCultureIgnoreCase))
                                 {
-                                    bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - League Sponsor logos folder '" + strLogosFolder + "' not found");
-                                }
+                                    if (logoTeamNameColl.FindIndex(s => string.Compare(s, strMidPortion, true) == 0) >= 0)
+                                    {
+                                        continue; // Already checked
+                                    }
 
-                                // Do this here so we don't keep checking the same thing over
-                                sponsorLeagueNameColl.Add(strMidPortion);
+                                    strLogosFolder = Globals.LeaguesFolder + m_strLeague + "\\Logos\\";
+                                    DirectoryInfo logosLeagueDrs = new DirectoryInfo(strLogosFolder);
+                                    if (logosLeagueDrs.Exists)
+                                    {
+                                        // Check League Logo folders (excluding the 'league' subfolder)
+                                        DirectoryInfo[] leagueDrs = logosLeagueDrs.GetDirectories();
+                                        foreach (DirectoryInfo item in leagueDrs)
+                                        {
+                                            if (string.Compare(item.Name, m_strLeague, true) == 0 || string.Compare(item.Name, "Network", true) == 0) continue;
 
-                            } // else if (strObjName.StartsWith("^LOGO SPONSOR"
+                                            FileInfo[] arrFiles = item.GetFiles(strMidPortion + ".*", SearchOption.TopDirectoryOnly);
 
-                        } // if (xo.GetMaterial(0, out xm))
-                        else
+                                            if (arrFiles.Length == 0)
+                                            {
+                                                bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - for Team '" + item.Name + "', Logo file '" + strMidPortion + ".*' is not found");
+                                            }
+                                        } // foreach (DirectoryInfo
+                                    }
+                                    else
+                                    {
+                                        bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - League Team logos folder '" + strLogosFolder + "' not found");
+                                    }
+
+                                    // Do this here so we don't keep checking the same thing over
+                                    logoTeamNameColl.Add(strMidPortion);
+
+                                } // else if (strObjName.StartsWith("^LOGO TEAM"
+                                else if (strObjName.StartsWith("^LOGO SPONSOR", StringComparison.CurrentCultureIgnoreCase))
+                                {
+                                    if (sponsorLeagueNameColl.FindIndex(s => string.Compare(s, strMidPortion, true) == 0) >= 0)
+                                    {
+                                        continue; // Already checked
+                                    }
+
+                                    strLogosFolder = Globals.LeaguesFolder + m_strLeague + "\\Sponsors\\";
+                                    DirectoryInfo sponsorLeagueDrs = new DirectoryInfo(strLogosFolder);
+                                    if (sponsorLeagueDrs.Exists)
+                                    {
+                                        DirectoryInfo[] sponsorDrs = sponsorLeagueDrs.GetDirectories();
+                                        foreach (DirectoryInfo item in sponsorDrs)
+                                        {
+                                            FileInfo[] arrFiles = item.GetFiles(strMidPortion + ".*", SearchOption.TopDirectoryOnly);
+
+                                            if (arrFiles.Length == 0)
+                                            {
+                                                bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - for Sponsor '" + item.Name + "', Logo file '" + strMidPortion + ".*' is not found");
+                                            }
+                                        }
+                                    }
+                                    else
+                                    {
+                                        bgSender.ReportProgress(0, "        Error: Material[" + xm.Name + "] - League Sponsor logos folder '" + strLogosFolder + "' not found");
+                                    }
+
+                                    // Do this here so we don't keep checking the same thing over
+                                    sponsorLeagueNameColl.Add(strMidPortion);
+
+                                } // else if (strObjName.StartsWith("^LOGO SPONSOR"
+
+                            } // if (xo.GetMaterial(0, out xm))
+                            else
+                            {
+                                bgSender.ReportProgress(0, "        Error: Unable to access the tag object's material");
+                                continue;
+                            }
+                        }
+                    } // for (int j = 0; j < iTagsCount; j++)
+
+                    if (invalidNameObjList.Count > 0)
+                    {
+                        bgSender.ReportProgress(0, "Scene['" + xs.Name + "'] has " + invalidNameObjList.Count.ToString() + " invalid tagged object(s):");
+                        for (int j = 0; j < invalidNameObjList.Count; j++)
                         {
-                            bgSender.ReportProgress(0, "        Error: Unable to access the tag object's material");
-                            continue;
+                            bgSender.ReportProgress(0, "    " + (j + 1).ToString() + " -> " + invalidNameObjList[j]);
                         }
                     }
-                } // for (int j = 0; j < iTagsCount; j++)
-
-                if (invalidNameObjList.Count > 0)
-                {
-                    bgSender.ReportProgress(0, "Scene['" + xs.Name + "'] has " + invalidNameObjList.Count.ToString() + " invalid tagged object(s):");
-                    for (int j = 0; j < invalidNameObjList.Count; j++)
+                    if (iTagsCount != 0)
                     {
-                        bgSender.ReportProgress(0, "    " + (j + 1).ToString() + " -> " + invalidNameObjList[j]);
+                        if (bgSender.CancellationPending || this.m_bStop) break;
                     }
-                }
-                if (iTagsCount != 0)
-                {
-                    if (bgSender.CancellationPending || this.m_bStop) break;
-                }
-            } // for (int i = 0; i < xpr.Engine.Engine.SceneCount
+                } // for (int i = 0; i < xpr.Engine.Engine.SceneCount
+            }
+            catch (Exception ex)
+            {
+                bgSender.ReportProgress(0, "Error: Verification failed - " + ex.Message);
+            }
 
         FINISH_UP:
             if (bgSender.CancellationPending || this.m_bStop)
@@ -417,7 +425,7 @@ namespace BasketballServer
             }
 
             this.saveFileDlg.InitialDirectory = strInitDir;
-            this.saveFileDlg.FileName = m_strLeague + "_" + DateTime.Now.ToString("yyyy_MM_dd-hh_mm_ss") + ".log";
+            this.saveFileDlg.FileName = m_strLeague + "_" + DateTime.Now.ToString("yyyy_MM_dd-HH_mm_ss") + ".log";
 
             if (this.saveFileDlg.ShowDialog(this) == DialogResult.OK)
             {
