@@ -155,7 +155,7 @@ namespace BasketballServer.Tests
             File.Delete(strMainScenes);
             Assert.Equal(70, Xpr.GetOtherBoards().Count);
 
-            File.Copy(Path.Combine(Sample, "..", "..", "..", "src", "Test_BasketballServer", "mainscenes.txt"), strMainScenes);
+            File.Copy(Path.Combine(Sample, "..", "..", "..", "src", "BasketballServer", "mainscenes.txt"), strMainScenes);
             try
             {
                 Assert.Equal(new ArrayList { "Weather Delay", "Halftime Show" }, Xpr.GetOtherBoards());
