@@ -429,8 +429,7 @@ namespace BasketballServer
 
             if (this.saveFileDlg.ShowDialog(this) == DialogResult.OK)
             {
-                string str = saveFileDlg.FileName;
-                using (StreamWriter sw = new StreamWriter(str, false))
+                using (StreamWriter sw = new StreamWriter(saveFileDlg.FileName, false))
                 {
                     for (int i = 0; i < this.LbxMsgs.Items.Count; i++)
                     {

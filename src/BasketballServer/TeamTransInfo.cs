@@ -40,25 +40,24 @@ namespace BasketballServer
 		public void FromXElement(XElement xelInfo)
 		{
 			XElement xelName = xelInfo.Element("Name");
-			this.Name = (xelName != null ? xelName.Value.ToString() : String.Empty);
+			this.Name = (xelName != null ? xelName.Value : String.Empty);
 
 			XElement xelCode = xelInfo.Element("Code");
-			this.Code = (xelCode != null ? xelCode.Value.ToString() : String.Empty);
+			this.Code = (xelCode != null ? xelCode.Value : String.Empty);
 
 			XElement xelCity = xelInfo.Element("City");
-			this.City = (xelCity != null ? xelCity.Value.ToString() : String.Empty);
+			this.City = (xelCity != null ? xelCity.Value : String.Empty);
 
 			XElement xelNickname = xelInfo.Element("Nickname");
-			this.Nickname = (xelNickname != null ? xelNickname.Value.ToString() : String.Empty);
+			this.Nickname = (xelNickname != null ? xelNickname.Value : String.Empty);
 
 			XElement xelLongname = xelInfo.Element("Longname");
-			this.Longname = (xelLongname != null ? xelLongname.Value.ToString() : String.Empty);
+			this.Longname = (xelLongname != null ? xelLongname.Value : String.Empty);
 		}
 
 		public string ToXMLString()
 		{
-			XElement xelInfo = this.ToXElement();
-			return xelInfo.ToString();
+			return this.ToXElement().ToString();
 		}
 
 		public static TeamTransInfo ObjectFromXMLString(string strXML)

@@ -146,9 +146,9 @@ namespace BasketballServer
                 for (int i = 1; i <= 10; i++)
                 {
                     string strI = i.ToString();
-                    objXpScene.SetTagVisible("^SHOW " + strI + " INFO", (nInfoLines == i) ? true : false);
+                    objXpScene.SetTagVisible("^SHOW " + strI + " INFO", nInfoLines == i);
                     if (i < 10)
-                        objXpScene.SetTagVisible("^SHOW " + strI + "+ INFO", (nInfoLines >= i) ? true : false);
+                        objXpScene.SetTagVisible("^SHOW " + strI + "+ INFO", nInfoLines >= i);
                 }
 
                 bool bStarted = false;

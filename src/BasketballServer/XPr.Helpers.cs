@@ -844,7 +844,7 @@ namespace BasketballServer
                 string strErrMsg = string.Empty;
                 try
                 {
-                    ((XPression.IxpEngine)m_xpEngine.Engine).GetSceneByName(strSceneName, out objNScene, true);
+                    m_xpEngine.Engine.GetSceneByName(strSceneName, out objNScene, true);
                     if (objNScene == null)
                     {
                         strErrMsg = "Scene not found";

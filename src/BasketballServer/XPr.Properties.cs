@@ -265,7 +265,7 @@ namespace BasketballServer
                     try
                     {
                         if (so.Scene.IsOnline)
-                            ((IxpScene)so.Scene).SetOffline(m_xpTransFade);
+                            so.Scene.SetOffline(m_xpTransFade);
                     }
                     catch(Exception e)
                     {

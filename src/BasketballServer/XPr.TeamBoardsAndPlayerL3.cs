@@ -243,9 +243,9 @@ namespace BasketballServer
                     xpScene.SetTagVisible("^SHOW 5x1 STATS", show5x1);
                     xpScene.SetTagVisible("^SHOW 5x2 STATS", show5x2);
                     xpScene.SetTagVisible("^SHOW 3 INFO", show3Info);
-                    xpScene.SetTagVisible("^SHOW 3+ INFO", (show3Info ? true : show4Info) ? true : show5Info);
+                    xpScene.SetTagVisible("^SHOW 3+ INFO", show3Info || show4Info || show5Info);
                     xpScene.SetTagVisible("^SHOW 4 INFO", show4Info);
-                    xpScene.SetTagVisible("^SHOW 4+ INFO", (show4Info ? true : show5Info));
+                    xpScene.SetTagVisible("^SHOW 4+ INFO", show4Info || show5Info);
                     xpScene.SetTagVisible("^SHOW 5 INFO", show5Info);
                     if (isStats)
                     {
@@ -380,9 +380,9 @@ namespace BasketballServer
                         show3Info = true;
                     }
                     xpScene.SetTagVisible("^SHOW 3 INFO", show3Info);
-                    xpScene.SetTagVisible("^SHOW 3+ INFO", (show3Info ? true : show4Info) ? true : show5Info);
+                    xpScene.SetTagVisible("^SHOW 3+ INFO", show3Info || show4Info || show5Info);
                     xpScene.SetTagVisible("^SHOW 4 INFO", show4Info);
-                    xpScene.SetTagVisible("^SHOW 4+ INFO", (show4Info ? true : show5Info));
+                    xpScene.SetTagVisible("^SHOW 4+ INFO", show4Info || show5Info);
                     xpScene.SetTagVisible("^SHOW 5 INFO", show5Info);
                     Dictionary<string, string> dictionary = arrayListToDictionary(alsInfo);
                     for (int i = 1; i <= 5; i++)

@@ -12,8 +12,7 @@ namespace MineRia
         // ---------------------------------------------------------------------
         public static string SystemDataFolder()
         {
-            string path = Utilities.BaseCommonAppPath() + @"\";
-            return path;
+            return Utilities.BaseCommonAppPath() + @"\";
         }
         // ---------------------------------------------------------------------
         public static string GetActiveMatFileTag(string strMatName)

@@ -56,7 +56,7 @@ namespace SolvaNex
             {
                 if (bOn) 
                 {
-                    ((IxpAnimController)m_xpAnim).PlayRange(nOffFrame, nOnFrame, false);
+                    m_xpAnim.PlayRange(nOffFrame, nOnFrame, false);
                     if (bWait)
                     {
                         int iLimit = (nOnFrame - nOffFrame) / 3 + 1;
@@ -69,7 +69,7 @@ namespace SolvaNex
                 }
                 else
                 {
-                    ((IxpAnimController)m_xpAnim).PlayRange(nOnFrame, nOffFrame, false);
+                    m_xpAnim.PlayRange(nOnFrame, nOffFrame, false);
                     if (bWait)
                     {
                         int iLimit = (nOnFrame - nOffFrame) / 3 + 1;
@@ -106,7 +106,7 @@ namespace SolvaNex
         {
             if (bOn && m_xpAnim.Position <= nOffFrame)
             {
-                ((IxpAnimController)m_xpAnim).PlayRange(nOffFrame, nOnFrame, false);
+                m_xpAnim.PlayRange(nOffFrame, nOnFrame, false);
                 if (bWait)
                 {
                     int iLimit = (nOnFrame - nOffFrame) / 3 + 1;
@@ -125,7 +125,7 @@ namespace SolvaNex
                 {
                     nOnFrame = (int)m_xpAnim.Position;
                 }
-                ((IxpAnimController)m_xpAnim).PlayRange(nOnFrame, nOffFrame, false);
+                m_xpAnim.PlayRange(nOnFrame, nOffFrame, false);
                 if (bWait)
                 {
                     int iLimit = (nOnFrame - nOffFrame) / 3 + 1;

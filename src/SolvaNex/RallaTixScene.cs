@@ -404,8 +404,7 @@ namespace SolvaNex
 
 		public xpTextObject TagTextObject(string strTagName)
 		{
-            xpTextObject xpTxtObj = TagObject(strTagName) as xpTextObject;
-			return xpTxtObj;
+			return TagObject(strTagName) as xpTextObject;
 		}
 
 		public bool SetTagText(string strTagName, string strText)
