@@ -875,41 +875,41 @@ namespace BasketballServer
         public void LocatorOn(string strTitle, string strQualifier, string strLocation, string strLocation2, string strSponsor)
         {
             // preload all the required scenes
-            RallaTixScene sceneBigScore = m_xpEngine.GetScene("Locator", "LocatorOn",
+            RallaTixScene sceneLocator = m_xpEngine.GetScene("Locator", "LocatorOn",
                 MineRia.Globals.FramebufferOthers, MineRia.Globals.LayerOthers);
-            if (sceneBigScore == null)
+            if (sceneLocator == null)
                 return;
 
             try
             {
-                if (sceneBigScore.IsOnline == false)
+                if (sceneLocator.IsOnline == false)
                 {
-                    if (!sceneBigScore.UseLocalXpObjects)
+                    if (!sceneLocator.UseLocalXpObjects)
                     {
-                        sceneBigScore.InitActiveObjectsList();
-                        sceneBigScore.InitActiveTrackAnimClips();
+                        sceneLocator.InitActiveObjectsList();
+                        sceneLocator.InitActiveTrackAnimClips();
                     }
 
                     // update league and network
-                    if (m_leagueOrNetworkChanged > sceneBigScore.LastUpdated)
+                    if (m_leagueOrNetworkChanged > sceneLocator.LastUpdated)
                     {
-                        updateLeagueNetworkThemes(sceneBigScore);
-                        sceneBigScore.LastUpdated = System.DateTime.Now;
+                        updateLeagueNetworkThemes(sceneLocator);
+                        sceneLocator.LastUpdated = System.DateTime.Now;
                     }
 
                     // reset positions
-                    setTitle(sceneBigScore, strTitle);
-                    setQualifier(sceneBigScore, strQualifier);
-                    sceneBigScore.SetTagText("^GENERIC MSG", strTitle);
-                    sceneBigScore.SetTagText("^LOCATION", strLocation);
-                    sceneBigScore.SetTagText("^LOCATION2", strLocation2);
+                    setTitle(sceneLocator, strTitle);
+                    setQualifier(sceneLocator, strQualifier);
+                    sceneLocator.SetTagText("^GENERIC MSG", strTitle);
+                    sceneLocator.SetTagText("^LOCATION", strLocation);
+                    sceneLocator.SetTagText("^LOCATION2", strLocation2);
 
-                    setTeamNamesAndScores(sceneBigScore);
-                    setTeamLogos(sceneBigScore);
-                    setSponsorLogo(sceneBigScore, strSponsor);
+                    setTeamNamesAndScores(sceneLocator);
+                    setTeamLogos(sceneLocator);
+                    setSponsorLogo(sceneLocator, strSponsor);
 
                     // turn it on
-                    setSceneOnline(sceneBigScore, "LocatorOn");
+                    setSceneOnline(sceneLocator, "LocatorOn");
                 }
                 else
                 {

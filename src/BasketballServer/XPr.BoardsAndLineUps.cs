@@ -472,33 +472,33 @@ namespace BasketballServer
                     j++;
                     nEmpty++;
                 }
-                int nLastPlayerListCount = -1;
+                int nLastPlayerFrame = -1;
                 if (nPlayerListCount < 12)
                 {
                     // object list
-                    List<XPression.xpSceneDirectorClip> Clips;
-                    Clips = RallaTixTrackEvent.GetClips(objXpScene, XPression.SceneDirectorClipType.ct_Event);
+                    List<XPression.xpSceneDirectorClip> listClips;
+                    listClips = RallaTixTrackEvent.GetClips(objXpScene, XPression.SceneDirectorClipType.ct_Event);
                     XPression.xpSceneDirectorClip objLastPlayerClip =
-                        RallaTixTrackEvent.GetClipFromList("^ON " + nPlayerListCount.ToString(), Clips);
+                        RallaTixTrackEvent.GetClipFromList("^ON " + nPlayerListCount.ToString(), listClips);
                     if (objLastPlayerClip != null)
                     {
-                        nLastPlayerListCount = objLastPlayerClip.Position;
-                        Clips = RallaTixTrackEvent.GetClips(objXpScene, XPression.SceneDirectorClipType.ct_AnimController);
+                        nLastPlayerFrame = objLastPlayerClip.Position;
+                        listClips = RallaTixTrackEvent.GetClips(objXpScene, XPression.SceneDirectorClipType.ct_AnimController);
                         XPression.xpSceneDirectorClip objAnimControllerClip =
-                            RallaTixTrackEvent.GetClipFromList("^ON", Clips);
+                            RallaTixTrackEvent.GetClipFromList("^ON", listClips);
                         if (objAnimControllerClip != null)
                         {
-                            nLastPlayerListCount = objLastPlayerClip.Position - objAnimControllerClip.Position;
+                            nLastPlayerFrame = objLastPlayerClip.Position - objAnimControllerClip.Position;
                         }
                     }
                 }
 
                 setTitle(objXpScene, strTitle);
                 setQualifier(objXpScene, strTitle);
-                if (nLastPlayerListCount < 0)
+                if (nLastPlayerFrame < 0)
                     setSceneOnline(objXpScene, "LineUpsOn");
                 else
-                    setSceneOnline(objXpScene, 0, nLastPlayerListCount, "LineUpsOn");
+                    setSceneOnline(objXpScene, 0, nLastPlayerFrame, "LineUpsOn");
             }
             catch (Exception ex)
             {

@@ -70,8 +70,8 @@ namespace BasketballServer
         private void setTitle(RallaTixScene objScene, string strBaseTag, string strTitle)
         {
             objScene.SetTagText(strBaseTag, strTitle);
-            string strSTiColuran = "^SHOW " + strBaseTag.Substring(1);
-            objScene.SetTagVisible(strSTiColuran, !String.IsNullOrEmpty(strTitle));
+            string strShowTag = "^SHOW " + strBaseTag.Substring(1);
+            objScene.SetTagVisible(strShowTag, !String.IsNullOrEmpty(strTitle));
         }
         private void setTitle(RallaTixScene objScene, string strTitle)
         {

@@ -670,16 +670,16 @@ namespace BasketballServer
                         if (m_bBugOn && m_sceneBug.IsOnline)
                         {
                             /// SHOW/HIDE tag...
-                            bool bPrevNull = (!string.IsNullOrEmpty(strOld));
-                            bool bNoNull = (!string.IsNullOrEmpty(m_shotclock));
-                            if (bPrevNull && !bNoNull)
+                            bool bHadShotClock = (!string.IsNullOrEmpty(strOld));
+                            bool bHasShotClock = (!string.IsNullOrEmpty(m_shotclock));
+                            if (bHadShotClock && !bHasShotClock)
                                 showHideShotClock(true);
 
                             m_sceneBug.SetTagText(XPR_SHOTCLOCK, m_shotclock);
 
-                            if (!bPrevNull)
+                            if (!bHadShotClock)
                             {
-                                if (bNoNull)
+                                if (bHasShotClock)
                                     showHideShotClock(false);
                             }
                         }

@@ -170,13 +170,13 @@ namespace BasketballServer
 		// Handle getting scene objects and avoiding exceptions.
 		private xpBaseObject getSceneObject(xpScene objScene, string strObjName)
 		{
-			xpBaseObject objTmpScene;
-			if(!objScene.GetObjectByName(strObjName, out objTmpScene))
+			xpBaseObject objBase;
+			if(!objScene.GetObjectByName(strObjName, out objBase))
 			{
 				ErrorLog.Log(ErrorLogType.Error, "Unable to get scene object '" + strObjName + "'");
 				return null;
 			}
-			return objTmpScene;
+			return objBase;
 		}
 
 		// FUNCTION: getSceneAnimController()

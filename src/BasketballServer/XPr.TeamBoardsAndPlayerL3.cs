@@ -70,18 +70,18 @@ namespace BasketballServer
                     for (int i = 1; i <= 3; i++)
                     {
                         string tagID = i.ToString();
-                        string text2 = this.getDctValue(dictionary, "Info" + tagID);
+                        string strInfo = this.getDctValue(dictionary, "Info" + tagID);
                         if (isGenericShell)
                         {
-                            xpScene.SetTagText("^INFO " + tagID, text2);
+                            xpScene.SetTagText("^INFO " + tagID, strInfo);
                             if (i == 1)
                             {
-                                xpScene.SetTagText("^INFO", text2);
+                                xpScene.SetTagText("^INFO", strInfo);
                             }
                         }
                         else
                         {
-                            xpScene.SetTagText("^INFO " + tagID + " TEAM", text2);
+                            xpScene.SetTagText("^INFO " + tagID + " TEAM", strInfo);
                         }
                     }
                     if (!xpScene.IsOnline)
@@ -250,16 +250,16 @@ namespace BasketballServer
                     if (isStats)
                     {
                         Dictionary<string, string> dictionary = arrayListToDictionary(alsStats);
-                        string text2 = this.getDctValue(dictionary, "Title1");
-                        xpScene.SetTagText("^QTR", text2);
-                        xpScene.SetTagText("^QTR 1", text2);
+                        string strValue = this.getDctValue(dictionary, "Title1");
+                        xpScene.SetTagText("^QTR", strValue);
+                        xpScene.SetTagText("^QTR 1", strValue);
                         if (!is1TagStatsSlabTeam)
                         {
-                            text2 = this.getDctValue(dictionary, "Title2");
-                            xpScene.SetTagText("^QTR 2", text2);
+                            strValue = this.getDctValue(dictionary, "Title2");
+                            xpScene.SetTagText("^QTR 2", strValue);
                         }
-                        text2 = this.getDctValue(dictionary, "Stats1");
-                        xpScene.SetTagText("^CAT 1", text2);
+                        strValue = this.getDctValue(dictionary, "Stats1");
+                        xpScene.SetTagText("^CAT 1", strValue);
                         if (is1TagStatsSlabTeam)
                         {
                             xpScene.SetTagText("^STAT 1", this.getDctValue(dictionary, "Stats1_Value1"));
@@ -269,8 +269,8 @@ namespace BasketballServer
                             xpScene.SetTagText("^STAT 1_1", this.getDctValue(dictionary, "Stats1_Value1"));
                             xpScene.SetTagText("^STAT 1_2", this.getDctValue(dictionary, "Stats1_Value2"));
                         }
-                        text2 = this.getDctValue(dictionary, "Stats2");
-                        xpScene.SetTagText("^CAT 2", text2);
+                        strValue = this.getDctValue(dictionary, "Stats2");
+                        xpScene.SetTagText("^CAT 2", strValue);
                         if (is1TagStatsSlabTeam)
                         {
                             xpScene.SetTagText("^STAT 2", this.getDctValue(dictionary, "Stats2_Value1"));
@@ -280,8 +280,8 @@ namespace BasketballServer
                             xpScene.SetTagText("^STAT 2_1", this.getDctValue(dictionary, "Stats2_Value1"));
                             xpScene.SetTagText("^STAT 2_2", this.getDctValue(dictionary, "Stats2_Value2"));
                         }
-                        text2 = this.getDctValue(dictionary, "Stats3");
-                        xpScene.SetTagText("^CAT 3", text2);
+                        strValue = this.getDctValue(dictionary, "Stats3");
+                        xpScene.SetTagText("^CAT 3", strValue);
                         if (is1TagStatsSlabTeam)
                         {
                             xpScene.SetTagText("^STAT 3", this.getDctValue(dictionary, "Stats3_Value1"));
@@ -293,8 +293,8 @@ namespace BasketballServer
                         }
                         if ((show4x1 || show4x2) || (show5x1 || show5x2))
                         {
-                            text2 = this.getDctValue(dictionary, "Stats4");
-                            xpScene.SetTagText("^CAT 4", text2);
+                            strValue = this.getDctValue(dictionary, "Stats4");
+                            xpScene.SetTagText("^CAT 4", strValue);
                             if (is1TagStatsSlabTeam)
                             {
                                 xpScene.SetTagText("^STAT 4", this.getDctValue(dictionary, "Stats4_Value1"));
@@ -307,8 +307,8 @@ namespace BasketballServer
                         }
                         if (show5x1 || show5x2)
                         {
-                            text2 = this.getDctValue(dictionary, "Stats5");
-                            xpScene.SetTagText("^CAT 5", text2);
+                            strValue = this.getDctValue(dictionary, "Stats5");
+                            xpScene.SetTagText("^CAT 5", strValue);
                             if (is1TagStatsSlabTeam)
                             {
                                 xpScene.SetTagText("^STAT 5", this.getDctValue(dictionary, "Stats5_Value1"));
@@ -506,16 +506,16 @@ namespace BasketballServer
                     if (isStats)
                     {
                         Dictionary<string, string> dictionary = arrayListToDictionary(alsStats);
-                        string text2 = this.getDctValue(dictionary, "Title1");
-                        xpScene.SetTagText("^QTR", text2);
-                        xpScene.SetTagText("^QTR 1", text2);
+                        string strValue = this.getDctValue(dictionary, "Title1");
+                        xpScene.SetTagText("^QTR", strValue);
+                        xpScene.SetTagText("^QTR 1", strValue);
                         if (!is1TagStatsSlabTeam)
                         {
-                            text2 = this.getDctValue(dictionary, "Title2");
-                            xpScene.SetTagText("^QTR 2", text2);
+                            strValue = this.getDctValue(dictionary, "Title2");
+                            xpScene.SetTagText("^QTR 2", strValue);
                         }
-                        text2 = this.getDctValue(dictionary, "Stats1");
-                        xpScene.SetTagText("^CAT 1", text2);
+                        strValue = this.getDctValue(dictionary, "Stats1");
+                        xpScene.SetTagText("^CAT 1", strValue);
                         if (is1TagStatsSlabTeam)
                         {
                             xpScene.SetTagText("^STAT 1", this.getDctValue(dictionary, "Stats1_Value1"));
@@ -525,8 +525,8 @@ namespace BasketballServer
                             xpScene.SetTagText("^STAT 1_1", this.getDctValue(dictionary, "Stats1_Value1"));
                             xpScene.SetTagText("^STAT 1_2", this.getDctValue(dictionary, "Stats1_Value2"));
                         }
-                        text2 = this.getDctValue(dictionary, "Stats2");
-                        xpScene.SetTagText("^CAT 2", text2);
+                        strValue = this.getDctValue(dictionary, "Stats2");
+                        xpScene.SetTagText("^CAT 2", strValue);
                         if (is1TagStatsSlabTeam)
                         {
                             xpScene.SetTagText("^STAT 2", this.getDctValue(dictionary, "Stats2_Value1"));
@@ -536,8 +536,8 @@ namespace BasketballServer
                             xpScene.SetTagText("^STAT 2_1", this.getDctValue(dictionary, "Stats2_Value1"));
                             xpScene.SetTagText("^STAT 2_2", this.getDctValue(dictionary, "Stats2_Value2"));
                         }
-                        text2 = this.getDctValue(dictionary, "Stats3");
-                        xpScene.SetTagText("^CAT 3", text2);
+                        strValue = this.getDctValue(dictionary, "Stats3");
+                        xpScene.SetTagText("^CAT 3", strValue);
                         if (is1TagStatsSlabTeam)
                         {
                             xpScene.SetTagText("^STAT 3", this.getDctValue(dictionary, "Stats3_Value1"));
@@ -549,8 +549,8 @@ namespace BasketballServer
                         }
                         if ((show4x1 || show4x2) || (show5x1 || show5x2))
                         {
-                            text2 = this.getDctValue(dictionary, "Stats4");
-                            xpScene.SetTagText("^CAT 4", text2);
+                            strValue = this.getDctValue(dictionary, "Stats4");
+                            xpScene.SetTagText("^CAT 4", strValue);
                             if (is1TagStatsSlabTeam)
                             {
                                 xpScene.SetTagText("^STAT 4", this.getDctValue(dictionary, "Stats4_Value1"));
@@ -563,8 +563,8 @@ namespace BasketballServer
                         }
                         if (show5x1 || show5x2)
                         {
-                            text2 = this.getDctValue(dictionary, "Stats5");
-                            xpScene.SetTagText("^CAT 5", text2);
+                            strValue = this.getDctValue(dictionary, "Stats5");
+                            xpScene.SetTagText("^CAT 5", strValue);
                             if (is1TagStatsSlabTeam)
                             {
                                 xpScene.SetTagText("^STAT 5", this.getDctValue(dictionary, "Stats5_Value1"));
@@ -618,44 +618,44 @@ namespace BasketballServer
                     this.setQualifier(xpScene, strTitle);
                     xpScene.SetTagText("^INFO", strSubTitle);
                     int lastEntry = 0;
-                    Dictionary<string, string> dictionary2 = arrayListToDictionary(alsStats);
-                    string text2 = this.getDctValue(dictionary2, "Stats1");
-                    string text3 = this.getDctValue(dictionary2, "Stats1_Value1");
-                    xpScene.SetTagText("^CAT 1", text2);
-                    xpScene.SetTagText("^STAT 1", text3);
-                    if (!string.IsNullOrEmpty(text2) || !string.IsNullOrEmpty(text3))
+                    Dictionary<string, string> dctStats = arrayListToDictionary(alsStats);
+                    string strCat = this.getDctValue(dctStats, "Stats1");
+                    string strStat = this.getDctValue(dctStats, "Stats1_Value1");
+                    xpScene.SetTagText("^CAT 1", strCat);
+                    xpScene.SetTagText("^STAT 1", strStat);
+                    if (!string.IsNullOrEmpty(strCat) || !string.IsNullOrEmpty(strStat))
                     {
                         lastEntry = 1;
                     }
-                    text2 = this.getDctValue(dictionary2, "Stats2");
-                    text3 = this.getDctValue(dictionary2, "Stats2_Value1");
-                    xpScene.SetTagText("^CAT 2", text2);
-                    xpScene.SetTagText("^STAT 2", text3);
-                    if (!string.IsNullOrEmpty(text2) || !string.IsNullOrEmpty(text3))
+                    strCat = this.getDctValue(dctStats, "Stats2");
+                    strStat = this.getDctValue(dctStats, "Stats2_Value1");
+                    xpScene.SetTagText("^CAT 2", strCat);
+                    xpScene.SetTagText("^STAT 2", strStat);
+                    if (!string.IsNullOrEmpty(strCat) || !string.IsNullOrEmpty(strStat))
                     {
                         lastEntry = 2;
                     }
-                    text2 = this.getDctValue(dictionary2, "Stats3");
-                    text3 = this.getDctValue(dictionary2, "Stats3_Value1");
-                    xpScene.SetTagText("^CAT 3", text2);
-                    xpScene.SetTagText("^STAT 3", text3);
-                    if (!string.IsNullOrEmpty(text2) || !string.IsNullOrEmpty(text3))
+                    strCat = this.getDctValue(dctStats, "Stats3");
+                    strStat = this.getDctValue(dctStats, "Stats3_Value1");
+                    xpScene.SetTagText("^CAT 3", strCat);
+                    xpScene.SetTagText("^STAT 3", strStat);
+                    if (!string.IsNullOrEmpty(strCat) || !string.IsNullOrEmpty(strStat))
                     {
                         lastEntry = 3;
                     }
-                    text2 = this.getDctValue(dictionary2, "Stats4");
-                    text3 = this.getDctValue(dictionary2, "Stats4_Value1");
-                    xpScene.SetTagText("^CAT 4", text2);
-                    xpScene.SetTagText("^STAT 4", text3);
-                    if (!string.IsNullOrEmpty(text2) || !string.IsNullOrEmpty(text3))
+                    strCat = this.getDctValue(dctStats, "Stats4");
+                    strStat = this.getDctValue(dctStats, "Stats4_Value1");
+                    xpScene.SetTagText("^CAT 4", strCat);
+                    xpScene.SetTagText("^STAT 4", strStat);
+                    if (!string.IsNullOrEmpty(strCat) || !string.IsNullOrEmpty(strStat))
                     {
                         lastEntry = 4;
                     }
-                    text2 = this.getDctValue(dictionary2, "Stats5");
-                    text3 = this.getDctValue(dictionary2, "Stats5_Value1");
-                    xpScene.SetTagText("^CAT 5", text2);
-                    xpScene.SetTagText("^STAT 5", text3);
-                    if (!string.IsNullOrEmpty(text2) || !string.IsNullOrEmpty(text3))
+                    strCat = this.getDctValue(dctStats, "Stats5");
+                    strStat = this.getDctValue(dctStats, "Stats5_Value1");
+                    xpScene.SetTagText("^CAT 5", strCat);
+                    xpScene.SetTagText("^STAT 5", strStat);
+                    if (!string.IsNullOrEmpty(strCat) || !string.IsNullOrEmpty(strStat))
                     {
                         lastEntry = 5;
                     }
