@@ -594,12 +594,12 @@ namespace SolvaNex
 			return null;
 		}
 
-		LogoWidthType m_eLastTagLogWidthType = LogoWidthType.None;
-		public LogoWidthType LastTagLogoWidthType { get { return m_eLastTagLogWidthType; } }
+		LogoWidthType m_eLastTagLogoWidthType = LogoWidthType.None;
+		public LogoWidthType LastTagLogoWidthType { get { return m_eLastTagLogoWidthType; } }
 
 		public bool SetTagLogo(string strTagName, string strLogoPath)
 		{
-			m_eLastTagLogWidthType = LogoWidthType.None;
+			m_eLastTagLogoWidthType = LogoWidthType.None;
 			if (strTagName.Length < 1 || strLogoPath.Length < 1)
 				return false;
 
@@ -683,11 +683,11 @@ namespace SolvaNex
 
 										// fRatio > 1.0 = wider than tall; < 1.0 = taller than wide
 										if (fRatio > 1.25)
-											m_eLastTagLogWidthType = LogoWidthType.Wide;
+											m_eLastTagLogoWidthType = LogoWidthType.Wide;
 										else if (fRatio < 0.75)
-											m_eLastTagLogWidthType = LogoWidthType.Narrow;
+											m_eLastTagLogoWidthType = LogoWidthType.Narrow;
 										else
-											m_eLastTagLogWidthType = LogoWidthType.Square;
+											m_eLastTagLogoWidthType = LogoWidthType.Square;
 
 										if (string.Compare(xpShader.FileName, strLogoFilePath, true) != 0)
 										{
@@ -1132,7 +1132,7 @@ namespace SolvaNex
 			for (int nTag = 0; nTag < ValidTagNames.Length; nTag++)
 			{
 				string[] arrValidTagNames = ValidTagNames[nTag].Split(' ');
-				bool bFlag = false;
+				bool bNoTrailingNumber = false;
 
 				// Odd number of arrTag... only match when strTag == number of elements in arrValidTagNames - 1
 				if (arrTag.Length != arrValidTagNames.Length)
@@ -1141,7 +1141,7 @@ namespace SolvaNex
 					if (arrValidTagNames[nLastIndex] != "<#>" || arrTag.Length != nLastIndex)
 						continue;
 
-					bFlag = true;
+					bNoTrailingNumber = true;
 				}
 
 				bool isValid = true;
@@ -1149,7 +1149,7 @@ namespace SolvaNex
 				{
 					if (arrValidTagNames[i] == "<#>")
 					{
-						if (bFlag && i == (arrValidTagNames.Length - 1))
+						if (bNoTrailingNumber && i == (arrValidTagNames.Length - 1))
 							break;
 
 						for (int j = 0; j < arrTag[i].Length; j++)
@@ -1322,16 +1322,16 @@ namespace SolvaNex
 					if (!bFoundMatch)
 						continue;
 
-					bool bFlag = false;
+					bool bNewKey = false;
 					listTracks = null;
 					string strKey = xpDirTrk.Name.ToLower();
 					if (!m_XpTracks.TryGetValue(strKey, out listTracks))
 					{
 						listTracks = new List<xpSceneDirectorTrack>();
-						bFlag = true;
+						bNewKey = true;
 					}
 					listTracks.Add(xpDirTrk);
-					if (bFlag)
+					if (bNewKey)
 						m_XpTracks.Add(strKey, listTracks);
 
 					continue;
