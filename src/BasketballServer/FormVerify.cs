@@ -30,9 +30,9 @@ namespace BasketballServer
             if (dirInfo.Exists)
             {
                 DirectoryInfo[] leagueDrs = dirInfo.GetDirectories();
-                foreach (DirectoryInfo leg in leagueDrs)
+                foreach (DirectoryInfo dirLeague in leagueDrs)
                 {
-                    comboBoxLeague.Items.Add(leg.Name.ToUpper());
+                    comboBoxLeague.Items.Add(dirLeague.Name.ToUpper());
                 }
             }
 
@@ -136,9 +136,9 @@ namespace BasketballServer
                         continue;
                     }
 
-                    RallaTixScene myXpScene = new RallaTixScene(xs);
+                    RallaTixScene objScene = new RallaTixScene(xs);
                     List<string> invalidNameObjList = new List<string>();
-                    int iTagsCount = myXpScene.InitActiveObjectsList(invalidNameObjList);
+                    int iTagsCount = objScene.InitActiveObjectsList(invalidNameObjList);
 
                     bgSender.ReportProgress(0, " ");
                     bgSender.ReportProgress(0, "Scene['" + xs.Name + "'] has " + iTagsCount.ToString() + " valid tagged object(s):");
@@ -147,7 +147,7 @@ namespace BasketballServer
                     {
                         if (bgSender.CancellationPending || this.m_bStop) break;
 
-                        xpBaseObject xo = myXpScene.GetActiveTagObject(j);
+                        xpBaseObject xo = objScene.GetActiveTagObject(j);
                         string strObjName = xo.Name;
                         bgSender.ReportProgress(0, "    " + (j + 1).ToString() + " -> " + strObjName);
 
@@ -213,12 +213,12 @@ namespace BasketballServer
                                     }
 
                                     strLogosFolder = Globals.LeaguesFolder + m_strLeague + "\\Logos\\";
-                                    DirectoryInfo logosLeagueDrs = new DirectoryInfo(strLogosFolder);
-                                    if (logosLeagueDrs.Exists)
+                                    DirectoryInfo logosFolder = new DirectoryInfo(strLogosFolder);
+                                    if (logosFolder.Exists)
                                     {
                                         // Check League Logo folders (excluding the 'league' subfolder)
-                                        DirectoryInfo[] leagueDrs = logosLeagueDrs.GetDirectories();
-                                        foreach (DirectoryInfo item in leagueDrs)
+                                        DirectoryInfo[] teamFolders = logosFolder.GetDirectories();
+                                        foreach (DirectoryInfo item in teamFolders)
                                         {
                                             if (string.Compare(item.Name, m_strLeague, true) == 0 || string.Compare(item.Name, "Network", true) == 0) continue;
 
@@ -247,11 +247,11 @@ namespace BasketballServer
                                     }
 
                                     strLogosFolder = Globals.LeaguesFolder + m_strLeague + "\\Sponsors\\";
-                                    DirectoryInfo sponsorLeagueDrs = new DirectoryInfo(strLogosFolder);
-                                    if (sponsorLeagueDrs.Exists)
+                                    DirectoryInfo sponsorsFolder = new DirectoryInfo(strLogosFolder);
+                                    if (sponsorsFolder.Exists)
                                     {
-                                        DirectoryInfo[] sponsorDrs = sponsorLeagueDrs.GetDirectories();
-                                        foreach (DirectoryInfo item in sponsorDrs)
+                                        DirectoryInfo[] sponsorFolders = sponsorsFolder.GetDirectories();
+                                        foreach (DirectoryInfo item in sponsorFolders)
                                         {
                                             FileInfo[] arrFiles = item.GetFiles(strMidPortion + ".*", SearchOption.TopDirectoryOnly);
 
@@ -323,7 +323,7 @@ namespace BasketballServer
 
         private void bgWorkerVerify_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            int ilastItemIndex = 0;
+            int nVisibleItems = 0;
             Size szView;
 
             switch (e.ProgressPercentage)
@@ -332,8 +332,8 @@ namespace BasketballServer
                     string strMsg = e.UserState as string;
                     this.LbxMsgs.Items.Add(strMsg);
                     szView = this.LbxMsgs.ClientSize;
-                    ilastItemIndex = szView.Height / this.LbxMsgs.ItemHeight;
-                    this.LbxMsgs.TopIndex = Math.Max(this.LbxMsgs.Items.Count - ilastItemIndex + 1, 0);
+                    nVisibleItems = szView.Height / this.LbxMsgs.ItemHeight;
+                    this.LbxMsgs.TopIndex = Math.Max(this.LbxMsgs.Items.Count - nVisibleItems + 1, 0);
                     break;
                 case 1:
                     this.BtnStartStop.Enabled = true;
@@ -351,8 +351,8 @@ namespace BasketballServer
                     }
 
                     szView = this.LbxMsgs.ClientSize;
-                    ilastItemIndex = szView.Height / this.LbxMsgs.ItemHeight;
-                    this.LbxMsgs.TopIndex = Math.Max(this.LbxMsgs.Items.Count - ilastItemIndex + 1, 0);
+                    nVisibleItems = szView.Height / this.LbxMsgs.ItemHeight;
+                    this.LbxMsgs.TopIndex = Math.Max(this.LbxMsgs.Items.Count - nVisibleItems + 1, 0);
 
                     this.BtnStartStop.Text = "Start Verification";
                     this.BtnStartStop.Enabled = true;
