@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BasketballServer.Tests
 {
-    // jobs 9 to 13: line-ups, game summary, other games' scores, generic and sponsors boards, other boards
+    // line-ups, game summary, other games' scores, generic and sponsors boards, other boards
     public class BoardTests : OnSample
     {
         private static ArrayList lineUp(int nPlayers)

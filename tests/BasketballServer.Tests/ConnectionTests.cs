@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BasketballServer.Tests
 {
-    // job 2: connect and disconnect a client; job 19: the lockout refuses service
+    // connect and disconnect a client; the lockout refuses service
     public class ConnectionTests : OnSample
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BasketballServer.Tests
 {
-    // job 14: league and network themes; job 15: clear all; job 18: the error log
+    // league and network themes; clear all; the error log
     public class LeagueTests : OnSample
     {
         [Fact]

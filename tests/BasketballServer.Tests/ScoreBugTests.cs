@@ -2,7 +2,7 @@ using Xunit;
 
 namespace BasketballServer.Tests
 {
-    // jobs 3 and 4: the score bug and the big score
+    // the score bug and the big score
     public class ScoreBugTests : OnSample
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BasketballServer.Tests
 {
-    // job 17: settings through Globals and IniFile
+    // settings through Globals and IniFile
     public class SettingsTests : IDisposable
     {
         private readonly string m_strFile;

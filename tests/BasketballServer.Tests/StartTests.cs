@@ -12,7 +12,7 @@ using Xunit;
 
 namespace BasketballServer.Tests
 {
-    // job 1: start the server; job 19: the trial shuts it down
+    // start the server; the trial shuts it down
     public class StartTests : IDisposable
     {
         public StartTests()

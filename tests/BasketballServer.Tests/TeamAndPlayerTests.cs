@@ -3,7 +3,7 @@ using Xunit;
 
 namespace BasketballServer.Tests
 {
-    // jobs 7 and 8: team boards and player boards
+    // team boards and player boards
     public class TeamAndPlayerTests : OnSample
     {
         private static readonly ArrayList Player = Kv("Name", "JOE DOE", "Firstname", "JOE", "Lastname", "DOE", "Num", "23",

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace BasketballServer.Tests
 {
-    // jobs 5 and 6: title, locator, coming up; talent names and guest
+    // title, locator, coming up; talent names and guest
     public class TitleAndTalentTests : OnSample
     {
         [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace BasketballServer.Tests
 {
-    // job 16: verify a league's graphics tags and logo files, through the form's own handlers
+    // verify a league's graphics tags and logo files, through the form's own handlers
     public class VerifyTests
     {
         private static object field(FormVerify form, string strName)
